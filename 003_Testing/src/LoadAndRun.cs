@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace Testing
+{
+    class LoadAndRun
+    {
+        // Event will use this function to load assemblies
+
+        private static Assembly loadFailHandler(object source, ResolveEventArgs e)
+        {
+            string filename = Path.GetFileName(e.Name);    // since Load doesn't locate it
+            Console.Write("\n  Resolving load failure for {0}", filename);
+            // e.Name is the assembly's display name, not a file path, so LoadFile receives
+            // whatever name the runtime failed to resolve.
+            return Assembly.LoadFile(e.Name);
+        }
+
+        private LoadAndRun()
+        {
+            /*
+             * When Load fails it raises an event.  The second argument
+             * contains short name of assembly when Load failed.  In 
+             * loadFailHandler you should call Assembly.LoadFile(name).
+             */
+            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(loadFailHandler);
+        }
+
+        // This function will load test from path given by user
+
+        private bool load(string path)
+        {
+            Console.Write("\n  retrieving assemblies from:\n  {0}\n", Path.GetFullPath(path));
+            string[] files = Directory.GetFiles(Path.GetFullPath(path), "*.dll");
+            if (files.Length == 0)
+            { 
+                Console.Write("\n  couldn't find assemblies");
+                return false;
+            }
+
+            // we know there is at least one file
+
+            foreach (string file in files)
+            {
+                string fileName = Path.GetFileName(file);
+                Console.Write("\n  loading file \"{0}\"", fileName);
+                Type[] types = null;
+                try
+                {
+                    Assembly assem = Assembly.Load(file);
+                    types = assem.GetTypes();
+      
+                }
+                catch (ReflectionTypeLoadException)
+                {
+                    // A file whose types cannot all be loaded is skipped entirely, so none of its
+                    // tests run.
+                    continue;
+                }
+
+                foreach (Type t in types)
+                {
+                    // Kept as a guard because a partially loaded type array may hold null entries.
+                    if (t == null)
+                        continue;
+                    ITest Obj = null;
+                    // Abstract classes and classes without a public parameterless constructor also
+                    // pass this check and make CreateInstance throw.
+                    if (t.IsClass && typeof(ITest).IsAssignableFrom(t))
+                    {
+                        Console.Write("\n  type {0} implements interface {1}", t.Name, typeof(ITest).Name);
+                        Obj = (ITest)Activator.CreateInstance(t);
+                        if (Obj.test())
+                            Console.Write("\n    test passed");
+                        else
+                            Console.Write("\n    test failed");
+                    }
+                }
+
+                if (types.Length == 0)
+                    Console.Write("\n  no exported types");
+
+                Console.WriteLine();
+            }
+            // Always true at this point, since an empty folder already returned false.
+            return files.Length > 0;
+        }
+
+        static void Main(string[] args)
+        {
+            Console.Write("\n  Demonstrating creation of type instances using reflection");
+            Console.Write("\n ===========================================================");
+            // Relative to the process working directory, which GetFullPath resolves against.
+            string path = "../../../LibrariesToLoad/";
+
+            LoadAndRun lar = new LoadAndRun();
+            lar.load(path);
+            Console.Write("\n\n");
+        }
+    }
+}
