@@ -1,3 +1,5 @@
+using ITestLibrary;
+
 namespace Testing {
     /// <summary>
     /// ITest implementation for hosts that need a provider reporting failure.

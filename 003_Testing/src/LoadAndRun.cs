@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using ITestLibrary;
 
 namespace Testing
 {
@@ -10,11 +11,10 @@ namespace Testing
 
         private static Assembly loadFailHandler(object source, ResolveEventArgs e)
         {
-            string filename = Path.GetFileName(e.Name);    // since Load doesn't locate it
+            string path = new AssemblyName(e.Name).Name;   // the path Load was given, without the display name's parts
+            string filename = Path.GetFileName(path);    // since Load doesn't locate it
             Console.Write("\n  Resolving load failure for {0}", filename);
-            // e.Name is the assembly's display name, not a file path, so LoadFile receives
-            // whatever name the runtime failed to resolve.
-            return Assembly.LoadFile(e.Name);
+            return Assembly.LoadFile(path);
         }
 
         private LoadAndRun()
