@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using ITestLibrary;
 using Xunit;
 
 namespace Testing
@@ -17,7 +18,7 @@ namespace Testing
             string temp = Directory.CreateTempSubdirectory().FullName;
             string libs = Directory.CreateDirectory(Path.Combine(temp, "LibrariesToLoad")).FullName;
             foreach (string library in libraries)
-                File.Copy(Path.Combine(root, "LibrariesToLoad", library), Path.Combine(libs, library));
+                File.Copy(Path.Combine(root, "LibrariesToLoad", library), Path.Combine(libs, Path.GetFileName(library)));
             var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(root, "003_Testing/bin/Debug/LoadAndRun.dll") })
             {
                 WorkingDirectory = Directory.CreateDirectory(Path.Combine(temp, "1/2/3")).FullName,
@@ -39,9 +40,31 @@ namespace Testing
         }
 
         [Fact]
+        public void SkipsClassesItCannotCreate()
+        {
+            // This assembly holds the abstract class and the one without a parameterless constructor below.
+            string output = run(typeof(LoadAndRunTests).Assembly.Location, "Tester1.dll");
+            Assert.DoesNotContain("AbstractTest", output);
+            Assert.DoesNotContain("TestWithoutDefaultConstructor", output);
+            Assert.Contains("type Tester1 implements interface ITest\n    test passed", output);
+        }
+
+        [Fact]
         public void ReportsEmptyFolder()
         {
             Assert.Contains("couldn't find assemblies", run());
         }
+    }
+
+    public abstract class AbstractTest : ITest
+    {
+        public abstract bool test();
+    }
+
+    public class TestWithoutDefaultConstructor : AbstractTest
+    {
+        private readonly bool result;
+        public TestWithoutDefaultConstructor(bool result) { this.result = result; }
+        public override bool test() { return result; }
     }
 }

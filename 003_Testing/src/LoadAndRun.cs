@@ -52,11 +52,10 @@ namespace Testing
                     types = assem.GetTypes();
       
                 }
-                catch (ReflectionTypeLoadException)
+                catch (ReflectionTypeLoadException ex)
                 {
-                    // A file whose types cannot all be loaded is skipped entirely, so none of its
-                    // tests run.
-                    continue;
+                    // Run the tests among the types that did load
+                    types = ex.Types;
                 }
 
                 foreach (Type t in types)
@@ -65,9 +64,8 @@ namespace Testing
                     if (t == null)
                         continue;
                     ITest Obj = null;
-                    // Abstract classes and classes without a public parameterless constructor also
-                    // pass this check and make CreateInstance throw.
-                    if (t.IsClass && typeof(ITest).IsAssignableFrom(t))
+                    // CreateInstance needs a concrete class with a public parameterless constructor
+                    if (t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && typeof(ITest).IsAssignableFrom(t))
                     {
                         Console.Write("\n  type {0} implements interface {1}", t.Name, typeof(ITest).Name);
                         Obj = (ITest)Activator.CreateInstance(t);
