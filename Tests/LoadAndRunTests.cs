@@ -19,7 +19,7 @@ namespace Testing
             string libs = Directory.CreateDirectory(Path.Combine(temp, "LibrariesToLoad")).FullName;
             foreach (string library in libraries)
                 File.Copy(Path.Combine(root, "LibrariesToLoad", library), Path.Combine(libs, Path.GetFileName(library)));
-            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(root, "003_Testing/bin/Debug/LoadAndRun.dll") })
+            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(root, "LoadAndRun/bin/Debug/LoadAndRun.dll") })
             {
                 WorkingDirectory = Directory.CreateDirectory(Path.Combine(temp, "1/2/3")).FullName,
                 RedirectStandardOutput = true
